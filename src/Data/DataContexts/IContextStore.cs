@@ -1,0 +1,7 @@
+namespace Fentevan.Data.DataContexts
+{
+	public interface IContextStore<TContext> where TContext : class
+	{
+		TContext Context { get; set; }
+	}
+}

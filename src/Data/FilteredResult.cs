@@ -1,0 +1,60 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics.Contracts;
+
+namespace Fentevan.Data
+{
+	/// <summary>
+	/// Represents a page of results, with the array of items as well as information
+	/// on where the page is within the full results and some helper methods for making paging easier.
+	/// This is not thread safe. 
+	/// </summary>
+	public class FilteredResult<TItem> : IEnumerable<TItem>
+	{
+		public TItem[] Items
+		{
+			get;
+			set;
+		}
+
+		public int TotalCount
+		{
+			get;
+			set;
+		}
+
+		public int PageIndex
+		{
+			get;
+			set;
+		}
+
+		public int PageSize
+		{
+			get;
+			set;
+		}
+
+		public int Count
+		{
+			get
+			{
+				return Items.Length;
+			}
+		}
+
+		public IEnumerator<TItem> GetEnumerator()
+		{
+			var retval = ((IEnumerable<TItem>)Items).GetEnumerator();
+			Contract.Ensures(Contract.Result<IEnumerator<TItem>>() != null);
+			return retval;
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			var retval = GetEnumerator();
+			Contract.Ensures(Contract.Result<IEnumerator>() != null);
+			return retval;
+		}
+	}
+}

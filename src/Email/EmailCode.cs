@@ -1,0 +1,10 @@
+namespace Fentevan.Email
+{
+	public enum EmailCode
+	{
+		Info,
+		Sale,
+		Error,
+		Error404,
+	}
+}
