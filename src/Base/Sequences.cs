@@ -235,7 +235,7 @@ namespace Fentevan.Base
 
             // Cast<object> only boxes the items. The comparison is ordered and element-wise, so
             // {1, 2} and {2, 1} differ, and so do sequences of different length.
-            return source.Cast<object>().SequenceEqual(other.Cast<object>());
+            return Enumerable.SequenceEqual(source.Cast<object>(), other.Cast<object>());
         }
 
         /// <summary>

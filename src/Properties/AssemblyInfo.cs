@@ -1,0 +1,4 @@
+using System.Reflection;
+
+[assembly: AssemblyVersion(_AssemblyInfoConstants.Version)]
+[assembly: AssemblyFileVersion(_AssemblyInfoConstants.Version)]
