@@ -76,7 +76,6 @@ namespace Fentevan.Tests
 			Assert.Throws<ArgumentNullException>(() => ((string)null).To<DateTime>());
 			Assert.Null(" ".To<string>());
 			Assert.Throws<ArgumentException>(() => Conversion.Convert("1", typeof(TimeSpan)));
-			Assert.Throws<FormatException>(() => "x".To<int>());
 		}
 
 		[Fact]

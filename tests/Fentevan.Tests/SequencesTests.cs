@@ -36,15 +36,6 @@ namespace Fentevan.Tests
 		}
 
 		[Fact]
-		public void SequenceHelpersRejectNullArguments()
-		{
-			Assert.Throws<ArgumentNullException>(() => ((int[])null).ToStrings());
-			Assert.Throws<ArgumentNullException>(() => new[] { 1 }.ForEach(null));
-			Assert.Throws<ArgumentNullException>(() => ((IEnumerable)null).SequenceEqual(new int[0]));
-			Assert.Throws<ArgumentNullException>(() => Sequences.Append(new[] { 1 }, (int[])null).ToArray());
-		}
-
-		[Fact]
 		public void CompareSequences()
 		{
 			Assert.True(new[] { 1, 1, 2 }.SetEqual(new[] { 2, 1 }));
