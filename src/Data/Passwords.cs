@@ -8,6 +8,9 @@ namespace Fentevan.Data
 	public static class Passwords
 	{
 		const string PasswordOptions = "abcdefgijkmnopqrstwxyz23456789";
+		// Passwords stored with a salt of this length were hashed with a single SHA-1 pass; they are still read.
+		const int Sha1SaltLength = 7;
+		const int HashIterations = 100000;
 		static readonly RandomNumberGenerator PasswordGenerator = new RNGCryptoServiceProvider();
 
 		public static bool ValidatePassword(string password, string attempted)
@@ -46,16 +49,27 @@ namespace Fentevan.Data
 
 		static byte[] GenerateSalt()
 		{
-			var salt = new byte[7];
+			var salt = new byte[16];
 			PasswordGenerator.GetBytes(salt);
 			return salt;
 		}
 
 		static string EncryptPasswordCore(string password, byte[] salt)
 		{
-			var pwd = Encoding.ASCII.GetBytes(password).Concat(salt).ToArray();
-			var sha1 = new SHA1CryptoServiceProvider();
-			var hash = sha1.ComputeHash(pwd);
+			byte[] hash;
+			if (salt.Length == Sha1SaltLength)
+			{
+				var pwd = Encoding.ASCII.GetBytes(password).Concat(salt).ToArray();
+				var sha1 = new SHA1CryptoServiceProvider();
+				hash = sha1.ComputeHash(pwd);
+			}
+			else
+			{
+				using (var pbkdf2 = new Rfc2898DeriveBytes(Encoding.UTF8.GetBytes(password), salt, HashIterations, HashAlgorithmName.SHA256))
+				{
+					hash = pbkdf2.GetBytes(20);
+				}
+			}
 			return Convert.ToBase64String(hash.Concat(salt).ToArray());
 		}
 	}

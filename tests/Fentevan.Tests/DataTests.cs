@@ -40,6 +40,14 @@ namespace Fentevan.Tests
 			Assert.NotEqual(stored, Passwords.EncryptPassword(password));
 			Assert.True(Passwords.ValidatePassword(stored, password));
 			Assert.False(Passwords.ValidatePassword(stored, password + "x"));
+
+			var accented = Passwords.EncryptPassword("p\u00e4ss");
+			Assert.True(Passwords.ValidatePassword(accented, "p\u00e4ss"));
+			Assert.False(Passwords.ValidatePassword(accented, "p\u00f6ss"));
+
+			// Stored by the single SHA-1 pass with the salt 1-7, before passwords were stretched.
+			Assert.True(Passwords.ValidatePassword("fGQiJxDfhgP9gez+Lmpzj1d5mDgBAgMEBQYH", "apple"));
+			Assert.False(Passwords.ValidatePassword("fGQiJxDfhgP9gez+Lmpzj1d5mDgBAgMEBQYH", "apples"));
 		}
 
 		[Fact]
