@@ -10,7 +10,10 @@ namespace Fentevan.Email
 
 		public static void Send(MailMessage message, EmailCode code)
 		{
-			Send(new SmtpClient(), message, code);
+			using (var smtp = new SmtpClient())
+			{
+				Send(smtp, message, code);
+			}
 		}
 
 		public static void Send(SmtpClient smtp, MailMessage message, EmailCode code)

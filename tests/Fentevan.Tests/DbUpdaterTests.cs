@@ -10,8 +10,13 @@ using Xunit;
 
 namespace Fentevan.Tests
 {
+	// An abstract base between DbUpdateBase and an update, which the updater passes over.
+	public abstract class FruitUpdate : DbUpdateBase
+	{
+	}
+
 	// Update2 stands before Update1 so that the run must order them by version.
-	public class Update2 : DbUpdateBase
+	public class Update2 : FruitUpdate
 	{
 		public override string LogMessage { get { return "Adds a pear"; } }
 
@@ -103,7 +108,7 @@ namespace Fentevan.Tests
 		[Fact]
 		public void UpdateRunsNewUpdatesInVersionOrderAndRecordsThem()
 		{
-			var updater = new Updater(typeof(Update1), typeof(Update2));
+			var updater = new Updater(typeof(FruitUpdate), typeof(Update1), typeof(Update2));
 			updater.Update(Settings);
 
 			Assert.Equal(2, Scalar("select count(*) from Fruit"));

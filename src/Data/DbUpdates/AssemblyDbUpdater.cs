@@ -29,7 +29,7 @@ namespace Fentevan.Data.DbUpdates
 
 		protected virtual IEnumerable<Type> GetSourceTypes()
 		{
-			return SourceAssembly.GetTypes().Where(t => t.IsSubclassOf(typeof(DbUpdateBase)));
+			return SourceAssembly.GetTypes().Where(t => t.IsSubclassOf(typeof(DbUpdateBase)) && !t.IsAbstract);
 		}
 	}
 }
