@@ -45,8 +45,7 @@ namespace Fentevan.Base
         public static bool In<TObject>(this TObject item, IEnumerable<TObject> sequence)
         {
             Contract.Requires(sequence != null);
-            var retval = sequence.Contains(item);
-            return retval;
+            return sequence.Contains(item);
         }
 
         public static TObject CloneTyped<TObject>(this TObject item) where TObject : ICloneable
@@ -73,15 +72,13 @@ namespace Fentevan.Base
         public static IEnumerable<TResult> To<TResult>(this IEnumerable<object> input)
         {
             Contract.Requires(input != null);
-            var retval = input.Select(t => To<TResult>(t));
-            return retval;
+            return input.Select(t => To<TResult>(t));
         }
 
         public static TResult[] ToArray<TResult>(this IEnumerable<object> input)
         {
             Contract.Requires(input != null);
-            var retval = input.To<TResult>().ToArray();
-            return retval;
+            return input.To<TResult>().ToArray();
         }
     }
 }

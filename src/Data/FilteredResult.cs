@@ -45,16 +45,14 @@ namespace Fentevan.Data
 
 		public IEnumerator<TItem> GetEnumerator()
 		{
-			var retval = ((IEnumerable<TItem>)Items).GetEnumerator();
 			Contract.Ensures(Contract.Result<IEnumerator<TItem>>() != null);
-			return retval;
+			return ((IEnumerable<TItem>)Items).GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			var retval = GetEnumerator();
 			Contract.Ensures(Contract.Result<IEnumerator>() != null);
-			return retval;
+			return GetEnumerator();
 		}
 	}
 }

@@ -10,22 +10,19 @@ namespace Fentevan.Dynamics
 		public static IEnumerable<TAttribute> GetAttributes<TAttribute>(this MemberInfo member) where TAttribute : System.Attribute
 		{
 			Contract.Requires(member != null);
-			var retval = member.GetCustomAttributes(typeof(TAttribute), true).Cast<TAttribute>();
-			return retval;
+			return member.GetCustomAttributes(typeof(TAttribute), true).Cast<TAttribute>();
 		}
 
 		public static TAttribute GetAttribute<TAttribute>(this MemberInfo member) where TAttribute : System.Attribute
 		{
 			Contract.Requires(member != null);
-			var retval = member.GetAttributes<TAttribute>().FirstOrDefault();
-			return retval;
+			return member.GetAttributes<TAttribute>().FirstOrDefault();
 		}
 
 		public static bool HasAttribute<TAttribute>(this MemberInfo member) where TAttribute : System.Attribute
 		{
 			Contract.Requires(member != null);
-			var retval = member.GetAttributes<TAttribute>().Any();
-			return retval;
+			return member.GetAttributes<TAttribute>().Any();
 		}
 	}
 }
